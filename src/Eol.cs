@@ -34,7 +34,7 @@ namespace norrora {
 
       if (_eolDTO.bl_and_app_test) {
         bbsercomm.DeviceInfo info = new bbsercomm.DeviceInfo();
-        int res = bbsercomm.BBSERCOMM_GetDeviceInfo(_dllHandle, ref info, (UInt32)Marshal.SizeOf(info));
+        int res = (int)bbsercomm.BBSERCOMM_GetDeviceInfo(_dllHandle, ref info, (UInt32)Marshal.SizeOf(info));
         if (res != 0) {
           fails++;
           sb.AppendLine("FAIL: Could not retrieve Device Info.");

@@ -49,4 +49,22 @@ namespace norrora
             SendMessage(control.Handle, (int)ListViewMessages.SetExtendedStyle, 0, (int)styles);
         }
     }
+
+    /// <summary>
+    /// List-view extended styles that ListViewHelper sets and clears.
+    /// </summary>
+    public enum ListViewExtendedStyles
+    {
+        BorderSelect = 0x00008000,
+        DoubleBuffer = 0x00010000
+    }
+
+    /// <summary>
+    /// The list-view message base 0x1000 plus 54 and 55.
+    /// </summary>
+    public enum ListViewMessages
+    {
+        SetExtendedStyle = 0x1036,
+        GetExtendedStyle = 0x1037
+    }
 }
