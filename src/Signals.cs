@@ -151,7 +151,7 @@ namespace norrora
             StatusParam p = (StatusParam)idx;
 
             // elems needs a slot for every StatusItem index used here.
-            DecodeSig(p, sigs[idx], sigs, ref elems[(int)StatusItem.Decoded],ref elems[(int)StatusItem.Sense]);
+            DecodeSig(p, sigs[idx], sigs, ref elems[(int)StatusItem.Sense],ref elems[(int)StatusItem.Decoded]);
 
             elems[(int)StatusItem.Signal] = p.ToString();
             elems[(int)StatusItem.Value] = "" + sigs[idx];
