@@ -53,7 +53,7 @@ namespace norrora {
             fails++;
             sb.AppendLine("FAIL: APP Version is too old:" + info.app_version_major + "." + info.app_version_minor);
             UpdateStatus(sb, pass, fails);
-          } else if (appVer == 255255) {
+          } else if (appVer == 25755) {
             fails++;
             sb.AppendLine("FAIL: APP Version is invalid:" + info.app_version_major + "." + info.app_version_minor);
             UpdateStatus(sb, pass, fails);
