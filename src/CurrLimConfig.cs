@@ -53,20 +53,24 @@ namespace norrora
     }
 
     /// <summary>
-    /// These read _config without taking _lock.
+    /// These take _lock, so that no half-updated set of values is seen.
     /// </summary>
     public static void GetParams(out float p, out float i, out float d, out float rampPerSec) {
-      p = _config[0]/k10_22;
-      i = _config[1]/k10_22;
-      d = _config[2]/k10_22;
-      rampPerSec = _config[3];
+      lock (_lock) {
+        p = _config[0]/k10_22;
+        i = _config[1]/k10_22;
+        d = _config[2]/k10_22;
+        rampPerSec = _config[3];
+      }
     }
 
     public static void SetParams(float p, float i, float d, float rampPerSec) {
-      _config[0] = (int)(p * k10_22);
-      _config[1] = (int)(i * k10_22);
-      _config[2] = (int)(d * k10_22);
-      _config[3] = (int)(rampPerSec); 
+      lock (_lock) {
+        _config[0] = (int)(p * k10_22);
+        _config[1] = (int)(i * k10_22);
+        _config[2] = (int)(d * k10_22);
+        _config[3] = (int)(rampPerSec); 
+      }
     }
 
 

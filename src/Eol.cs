@@ -224,10 +224,8 @@ namespace norrora {
             if ((i & 1) == 0)
               sb.Append(".");
             UpdateStatus(sb, pass, fails);
-            // The return code is ignored. A failed read leaves the previous control[0] value in
-            // place.
-            bbsercomm.BBSERCOMM_GetControl(_dllHandle, ref control[0], 3, ref len);
-            if ((control[0] & 1) == 1) {
+            // A failed read leaves the previous control[0] value in place, so it does not count.
+            if (bbsercomm.BBSERCOMM_GetControl(_dllHandle, ref control[0], 3, ref len) == 0 && (control[0] & 1) == 1) {
               successFound = true;
               break;
             }
@@ -280,9 +278,9 @@ namespace norrora {
       if (_eolDTO.checkCurrBothDirs) {
         int status_len = 100;
 
-        // A reading counts as stable when it is within 10 of the previous reading and inside 16384
-        // to 19200. Two stable readings in a row end each direction early. Each direction is given
-        // at most 30 samples, 10 ms apart.
+        // A reading counts as stable when it was read, is within 10 of the previous reading and is
+        // inside 16384 to 19200. Two stable readings in a row end each direction early. Each
+        // direction is given at most 30 samples, 10 ms apart.
         int ccp = -111;
         int ccn = 111;
         int avg = -1;
@@ -291,13 +289,13 @@ namespace norrora {
 
         for (i = 0; i < 30; i++) {
           bbsercomm.BBSERCOMM_SetDutyCycle(_dllHandle, 65535);
-          bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], (UInt32)status_len, ref len);
+          bbsercomm.error res = bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], (UInt32)status_len, ref len);
           ccp = Signals.GetCurrentAdcSum(status);
           int diff = ccp - avg;
           if (diff < 0) {
             diff *= -1;
           }
-          if (diff > 10) {
+          if (res != 0 || diff > 10) {
             cnt = 0;
           } else if (ccp < 16384) {
               cnt = 0;
@@ -318,13 +316,13 @@ namespace norrora {
         // avg is not reset here. The first reverse reading is compared with the last forward one.
         for (i = 0; i < 30; i++) {
           bbsercomm.BBSERCOMM_SetDutyCycle(_dllHandle, -65535);
-          bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], (UInt32)status_len, ref len);
+          bbsercomm.error res = bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], (UInt32)status_len, ref len);
           ccn = Signals.GetCurrentAdcSum(status);
           int diff = ccn - avg;
           if (diff < 0) {
             diff *= -1;
           }
-          if (diff > 10) {
+          if (res != 0 || diff > 10) {
             conCnt = 0;
           } else if (ccn < 16384) {
             conCnt = 0;
@@ -368,13 +366,13 @@ namespace norrora {
         // are needed to stop early.
         for (i = 0; i < 30; i++) {
           bbsercomm.BBSERCOMM_SetDutyCycle(_dllHandle, 65535);
-          bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], (UInt32)status_len, ref len);
+          bbsercomm.error res = bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], (UInt32)status_len, ref len);
           avgPosAdc = Signals.GetCurrentAdcSum(status);
           int diff = avgPosAdc - avg;
           if (diff < 0) {
             diff *= -1;
           }
-          if (diff > 10) {
+          if (res != 0 || diff > 10) {
             cnt = 0;
           } else if (avgPosAdc < 16384) {
             cnt = 0;
