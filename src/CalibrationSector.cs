@@ -35,7 +35,7 @@ namespace norrora
     /// </summary>
     public static UInt32 GenerateDateTime()
     {
-      DateTime time = Convert.ToDateTime(DateTime.Now.ToString());
+      DateTime time = DateTime.Now;
       UInt32 day = (UInt32)time.Day;
       UInt32 mon = (UInt32)time.Month;
       UInt32 yr = (UInt32)time.Year;
@@ -51,12 +51,12 @@ namespace norrora
       }
 
       // The top two bytes hold the 16-bit value GenerateDateTime builds from the year.
-      UInt32 day = (date_yr_mon_day>>24) & 0xff;
-      day<<=8;
-      day |= (date_yr_mon_day >> 16) & (0xff);
+      UInt32 yr = (date_yr_mon_day>>24) & 0xff;
+      yr<<=8;
+      yr |= (date_yr_mon_day >> 16) & (0xff);
       UInt32 mon = (date_yr_mon_day >> 8) & 0xff;
-      UInt32 yr = (date_yr_mon_day >> 0) & 0xff;
-      return day + "-" + mon + "-" + yr;
+      UInt32 day = (date_yr_mon_day >> 0) & 0xff;
+      return yr + "-" + mon + "-" + day;
     }
 
     public static byte[] GenerateCalSector(CalDTO dto)
