@@ -120,10 +120,6 @@ namespace norrora
             // Positive when the reading is above the tare.
             int observedADC = sigADC - tareADC;
 
-            /* we want "Amps".  The ADC reads in bits, so change bits to volts first */
-            double observedMv = observedADC * 3300.0 / 1023.0;
-            double signalMv = observedMv * 15.1 / 10.0;
-
             // Linear fit on the ADC difference: 10 counts gives 0.870411332 * 10 + 0.4715, about
             // 9.18 A.
             double curr_A = 0.870411332 * observedADC + 0.4715;
@@ -173,7 +169,6 @@ namespace norrora
 
         public static double GetMotorOutPercent(int[] allValues)
         {
-            int pwmFreq = GetPwmFreq(allValues);
             int maxOut = GetMaxPwmDutyCycle(allValues);
 
             int outputVal = allValues[(int)StatusParam.eAppliedOutput];
@@ -201,15 +196,15 @@ namespace norrora
         {
             int milliV = allValues[(int)StatusParam.eDecodedVbat_mV];
             // Rounds to 10 mV: 12345 mV gives 12.35 V.
-            long VroundTo10Mv = (long)(((double)milliV / 1000.0) * 100.0 + .5);
-            return (double)VroundTo10Mv / 100.0;
+            long VroundTo10Mv = (long)((milliV / 1000.0) * 100.0 + .5);
+            return VroundTo10Mv / 100.0;
         }
 
         public static double GetCurrentA(int[] allValues)
         {
             int mA = allValues[(int)StatusParam.eDecodedCurrent_mA];
 
-            return ((double)mA) * .001;
+            return mA * .001;
         }
 
         public static string GetCurrentStr(int[] allValues)
@@ -223,7 +218,7 @@ namespace norrora
             a *= 100;
             a += .5;
             int b = (int)a;
-            int aDotVal = (int)(b / 100);
+            int aDotVal = b / 100;
             int aTail = b - 100 * aDotVal;
             if (aTail < 10)
             {
@@ -259,22 +254,22 @@ namespace norrora
             switch (p)
             {
                 case StatusParam.eBatteryVoltageAdc:
-                    double vSense = (((double)value) / 1023.0) * 3300.0;
+                    double vSense = (value / 1023.0) * 3300.0;
                     // This equals 99.3 / 6.2 in GetVbat_mV, so both paths agree.
                     double vBat = 16.016129032258064 * vSense;
                     return ((int)vSense) + "mVsense\t" + ((int)vBat) + "mVbatt";
                 case StatusParam.eCurrentAdc:
-                    double curSense = (((double)value) / 1023.0) * 3300.0;
+                    double curSense = (value / 1023.0) * 3300.0;
                     return "" + ((int)curSense) + "mVsense\t";
                 case StatusParam.eTempAdc:
                     /* http://ww1.microchip.com/downloads/en/AppNotes/01140a.pdf */
-                    double tempAdcSense = (((double)value) / 1023.0) * 3300.0;
+                    double tempAdcSense = (value / 1023.0) * 3300.0;
                     // 500 mV offset and 10 mV per degree: 1000 mV reads 50 degC.
                     double tempC = (tempAdcSense - 500.0) / 10.0;
 
                     return ((int)tempAdcSense) + "mVsense\t" + ((int)tempC) + "degC";
                 case StatusParam.eCurrentTare:
-                    double senseMv = (((double)value) / 1023.0) * 3300.0;
+                    double senseMv = (value / 1023.0) * 3300.0;
                     return "" + ((int)senseMv) + "mVsense\t";
             }
             return "";
@@ -288,14 +283,14 @@ namespace norrora
             switch (p)
             {
                 case StatusParam.eBatteryVoltageAdc:
-                    double vSense = (((double)value) / 1023.0) * 3300.0;
+                    double vSense = (value / 1023.0) * 3300.0;
                     double vBat = 16.016129032258064 * vSense;
                     sense = ((int)vSense) + "mV";
                     decode = ((int)vBat) + "  mV batt(est)";
                     break;
                 case StatusParam.eCurrentAdc:
                     int biasAdc = allValues[(int)StatusParam.eCurrentAdc] - allValues[(int)StatusParam.eCurrentTare];
-                    double curSense = (((double)value) / 1023.0) * 3300.0;
+                    double curSense = (value / 1023.0) * 3300.0;
                     // CalcCurrent's amp fit in milliamps with rounded constants; a difference of
                     // 10 counts gives 9172 mA.
                     double current = (biasAdc * 870 + 472);
@@ -304,7 +299,7 @@ namespace norrora
                     break;
                 case StatusParam.eTempAdc:
                     /* http://ww1.microchip.com/downloads/en/AppNotes/01140a.pdf */
-                    double tempAdcSense = (((double)value) / 1023.0) * 3300.0;
+                    double tempAdcSense = (value / 1023.0) * 3300.0;
                     double tempC = (tempAdcSense - 500.0) / 10.0;
 
                     sense = ((int)tempAdcSense) + "mV";
@@ -312,7 +307,7 @@ namespace norrora
                     break;
                 case StatusParam.eCurrentTare:
                     int differential = allValues[(int)StatusParam.eCurrentAdc] - allValues[(int)StatusParam.eCurrentTare];
-                    double senseMv = (((double)value) / 1023.0) * 3300.0;
+                    double senseMv = (value / 1023.0) * 3300.0;
                     sense = ((int)senseMv) + "mV";
                     decode = "biased:" + differential;
                     break;
@@ -326,16 +321,16 @@ namespace norrora
         public static double GetVbat_mV(int[] statusSigs)
         {
             // 310 counts gives 1000 mV at the input and about 16016 mV here.
-            double milliV = ((double)statusSigs[(int)StatusParam.eBatteryVoltageAdc] / 1023.0) * 3300.0 * 99.3 / 6.2;
+            double milliV = (statusSigs[(int)StatusParam.eBatteryVoltageAdc] / 1023.0) * 3300.0 * 99.3 / 6.2;
             return milliV;
         }
 
         public static double GetTempC(int[] statusSigs)
         {
-            double milliV = ((double)statusSigs[(int)StatusParam.eTempAdc]);
-            double mVriO = milliV / 1023.0 * 3300;
-            double degCIO = (mVriO - 500) / 10;
-            return degCIO;
+            double adc = statusSigs[(int)StatusParam.eTempAdc];
+            double milliV = adc / 1023.0 * 3300;
+            double degC = (milliV - 500) / 10;
+            return degC;
         }
 
         public static int GetThrottle(int[] statusSigs)
