@@ -28,13 +28,13 @@ namespace norrora {
       int fails = 0;
       StringBuilder sb = new StringBuilder();
       int i;
-      int[] status = new int[100];
+      int[] status = new int[Signals.kFloatArrayCapacity];
       int[] control = new int[3];
       UInt32 len = 0;
 
       if (_eolDTO.bl_and_app_test) {
         bbsercomm.DeviceInfo info = new bbsercomm.DeviceInfo();
-        int res = (int)bbsercomm.BBSERCOMM_GetDeviceInfo(_dllHandle, ref info, (UInt32)Marshal.SizeOf(info));
+        bbsercomm.error res = bbsercomm.BBSERCOMM_GetDeviceInfo(_dllHandle, ref info, (UInt32)Marshal.SizeOf(info));
         if (res != 0) {
           fails++;
           sb.AppendLine("FAIL: Could not retrieve Device Info.");
@@ -66,8 +66,7 @@ namespace norrora {
       }
 
       if (_eolDTO.vtest) {
-        int status_len = 100;
-        if (bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], (UInt32)status_len, ref len) != 0) {
+        if (bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], Signals.kFloatArrayCapacity, ref len) != 0) {
           fails++;
           sb.AppendLine("FAIL: Could not retrieve Vbat");
           UpdateStatus(sb, pass, fails);
@@ -86,8 +85,7 @@ namespace norrora {
       }
 
       if (_eolDTO.ttest) {
-        int status_len = 100;
-        if (bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], (UInt32)status_len, ref len) != 0) {
+        if (bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], Signals.kFloatArrayCapacity, ref len) != 0) {
           fails++;
           sb.AppendLine("FAIL: Could not retrieve Temp");
           UpdateStatus(sb, pass, fails);
@@ -106,8 +104,7 @@ namespace norrora {
       }
 
       if (_eolDTO.atest) {
-        int status_len = 100;
-        if (bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], (UInt32)status_len, ref len) != 0) {
+        if (bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], Signals.kFloatArrayCapacity, ref len) != 0) {
           fails++;
           sb.AppendLine("FAIL: Could not retrieve Current");
           UpdateStatus(sb, pass, fails);
@@ -126,8 +123,7 @@ namespace norrora {
       }
 
       if (_eolDTO.biasTest) {
-        int status_len = 100;
-        if (bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], (UInt32)status_len, ref len) != 0) {
+        if (bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], Signals.kFloatArrayCapacity, ref len) != 0) {
           fails++;
           sb.AppendLine("FAIL: Could not retrieve Current TARE");
           UpdateStatus(sb, pass, fails);
@@ -154,8 +150,6 @@ namespace norrora {
           UpdateStatus(sb, pass, fails);
         } else {
 
-          int status_len = 100;
-
           // The return value is discarded.
           Signals.IsBattElimEn(status[0]);
 
@@ -167,7 +161,7 @@ namespace norrora {
             System.Threading.Thread.Sleep(500 + 200);
           }
 
-          if (bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], (UInt32)status_len, ref len) != 0) {
+          if (bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], Signals.kFloatArrayCapacity, ref len) != 0) {
             fails++;
             sb.AppendLine("FAIL: Could not retrieve PWM");
             UpdateStatus(sb, pass, fails);
@@ -193,7 +187,7 @@ namespace norrora {
             System.Threading.Thread.Sleep(500);
           }
 
-          if (bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], (UInt32)status_len, ref len) != 0) {
+          if (bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], Signals.kFloatArrayCapacity, ref len) != 0) {
             fails++;
             sb.AppendLine("FAIL: Could not retrieve PWM");
             UpdateStatus(sb, pass, fails);
@@ -276,22 +270,20 @@ namespace norrora {
       }
 
       if (_eolDTO.checkCurrBothDirs) {
-        int status_len = 100;
-
         // A reading counts as stable when it was read, is within 10 of the previous reading and is
         // inside 16384 to 19200. Two stable readings in a row end each direction early. Each
         // direction is given at most 30 samples, 10 ms apart.
         int ccp = -111;
         int ccn = 111;
-        int avg = -1;
+        int prev = -1;
         int cnt = 0;
         int conCnt = 0;
 
         for (i = 0; i < 30; i++) {
           bbsercomm.BBSERCOMM_SetDutyCycle(_dllHandle, 65535);
-          bbsercomm.error res = bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], (UInt32)status_len, ref len);
+          bbsercomm.error res = bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], Signals.kFloatArrayCapacity, ref len);
           ccp = Signals.GetCurrentAdcSum(status);
-          int diff = ccp - avg;
+          int diff = ccp - prev;
           if (diff < 0) {
             diff *= -1;
           }
@@ -309,16 +301,16 @@ namespace norrora {
             break;
           }
 
-          avg = ccp;
+          prev = ccp;
           System.Threading.Thread.Sleep(10);
         }
 
-        // avg is not reset here. The first reverse reading is compared with the last forward one.
+        // prev is not reset here. The first reverse reading is compared with the last forward one.
         for (i = 0; i < 30; i++) {
           bbsercomm.BBSERCOMM_SetDutyCycle(_dllHandle, -65535);
-          bbsercomm.error res = bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], (UInt32)status_len, ref len);
+          bbsercomm.error res = bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], Signals.kFloatArrayCapacity, ref len);
           ccn = Signals.GetCurrentAdcSum(status);
-          int diff = ccn - avg;
+          int diff = ccn - prev;
           if (diff < 0) {
             diff *= -1;
           }
@@ -335,7 +327,7 @@ namespace norrora {
             break;
           }
 
-          avg = ccn;
+          prev = ccn;
           System.Threading.Thread.Sleep(10);
         }
 
@@ -356,19 +348,17 @@ namespace norrora {
       }
 
       if (_eolDTO.calibrate) {
-        int extraDelay = 0;
-        int status_len = 100;
         int avgPosAdc = -217;
-        int avg = -1;
+        int prev = -1;
         int cnt = 0;
 
         // Same stability rule as the both-directions check, but six consecutive stable readings
         // are needed to stop early.
         for (i = 0; i < 30; i++) {
           bbsercomm.BBSERCOMM_SetDutyCycle(_dllHandle, 65535);
-          bbsercomm.error res = bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], (UInt32)status_len, ref len);
+          bbsercomm.error res = bbsercomm.BBSERCOMM_GetStatus(_dllHandle, ref status[0], Signals.kFloatArrayCapacity, ref len);
           avgPosAdc = Signals.GetCurrentAdcSum(status);
-          int diff = avgPosAdc - avg;
+          int diff = avgPosAdc - prev;
           if (diff < 0) {
             diff *= -1;
           }
@@ -384,7 +374,7 @@ namespace norrora {
           if (cnt > 5) {
             break;
           }
-          avg = avgPosAdc;
+          prev = avgPosAdc;
           System.Threading.Thread.Sleep(10);
         }
 
@@ -417,12 +407,12 @@ namespace norrora {
           sb.AppendLine("FAIL: Could not send calibration sector.");
           UpdateStatus(sb, pass, fails);
         } else {
-          UInt64 o0 = 0;
-          UInt32 o1 = 0;
+          UInt64 outParam = 0;
+          UInt32 outParamByteSz = 0;
           // The result of this call is not checked, and the step passes once the sector write
           // succeeded.
-          bbsercomm.BBSERCOMM_TestRoutine(_dllHandle, 0xBC, 0, ref o0, ref o1, 100);
-          System.Threading.Thread.Sleep(500 + extraDelay);
+          bbsercomm.BBSERCOMM_TestRoutine(_dllHandle, (UInt32)bbsercomm.TestOperation.BBCMD_BTL_Reset, 0, ref outParam, ref outParamByteSz, 100);
+          System.Threading.Thread.Sleep(500);
           pass++;
           sb.AppendLine("PASS: Calibration data sent: @10Amps the biased adc is:" + biasedAvgAdc);
           UpdateStatus(sb, pass, fails);
