@@ -109,8 +109,6 @@ namespace norrora
         {
             double vbat = Signals.GetVbat_mV(allValues);
             double tempC = Signals.GetTempC(allValues);
-            int throttle = Signals.GetThrottle(allValues);
-            int current_adc_avg = Signals.GetBiasedCurrentAdc(allValues);
             double current = Signals.GetCurrentA(allValues);
             double motorPercent = Signals.GetMotorOutPercent(allValues);
             // The Throttle column receives the motor output percent, and vbat is converted from
@@ -138,9 +136,9 @@ namespace norrora
             // TickCount wraps, but int subtraction still gives elapsed milliseconds for runs under
             // about 24.8 days. A difference of 2500 ms logs as 2.5.
             int now = Environment.TickCount;
-            int idx = now - _startTime;
+            int elapsedMs = now - _startTime;
 
-            _fs.Write((idx * .001));
+            _fs.Write((elapsedMs * .001));
             _fs.Write(",");
             _fs.Write(current);
             _fs.Write(",");

@@ -80,7 +80,6 @@ namespace norrora
 
         void backgroundTask()
         {
-            List<String> list = new List<string>();
             while (_stopThread.WaitOne(100) == false)
             {
                 // Same lock as GetSerialList, so readers never see the list mid-rebuild.
